@@ -52,19 +52,19 @@ namespace JalvoRia.VBReport
     /// ヘッダ情報の基準セルを設定するとともに、現在の位置をヘッダ用のトランザクションファイルに設定
     /// </summary>
     /// <param name="cell">セル座標</param>
-    public void Header( string cell )
+    public SectionHeader Header( string cell )
     {
       // Sets the header's reference cell and records the current position for the header.
-      parentComponent.SectionHeader( cell );
+      return parentComponent.SectionHeader( cell );
     }
 
     /// <summary>
     /// フッタ情報の基準セルを設定するとともに、現在の位置をフッタ用のトランザクションファイルに設定
     /// </summary>
     /// <param name="cell">セル座標</param>
-    public void Footer( string cell )
+    public SectionFooter Footer( string cell )
     {
-      parentComponent.SectionFooter( cell );
+      return parentComponent.SectionFooter( cell );
     }
 
     /// <summary>
