@@ -182,10 +182,13 @@ namespace JalvoRia.VBReport
             CopyValue( cell, newRow.CreateCell( cell.ColumnIndex ) );
           columns = Math.Max( columns, row.LastCellNum );
         }
+        foreach ( var region in from.MergedRegions )
+        {
+          to.AddMergedRegion( region );
+          columns = Math.Max( columns, region.LastColumn + 1 );
+        }
         for ( int c = 0; c < columns; c++ )
           to.SetColumnWidth( c, from.GetColumnWidth( c ) );
-        foreach ( var region in from.MergedRegions )
-          to.AddMergedRegion( region );
       }
       book.GetCreationHelper().CreateFormulaEvaluator().EvaluateAll();
       using ( var stream = File.Create( fileName ) )
