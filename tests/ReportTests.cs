@@ -106,6 +106,7 @@ public class ReportTests
     report.PageAttr.PrintTitle( 2, 2, 0, 0 );
     report.PageAttr.Center = PageCenter.Vertical;
     report.PageAttr.PageOrder = JalvoRia.VBReport.PageOrder.OverThenDown;
+    report.PageAttr.TabSelected = false;
     var file = TempFile( ".xlsx" );
     report.Report.SaveAs( file );
 
@@ -124,6 +125,7 @@ public class ReportTests
     Assert.False( sheet.HorizontallyCenter );
     Assert.True( sheet.VerticallyCenter );
     Assert.True( sheet.PrintSetup.LeftToRight );
+    Assert.False( sheet.IsSelected );
   }
 
   [Fact]
