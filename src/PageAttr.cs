@@ -30,14 +30,11 @@ namespace JalvoRia.VBReport
     /// </summary>
     public PageCenter Center
     {
-      // Unlike the other setters, the error number is copied before the core call, so any error
-      // raised by SetPrintCenter itself is not reflected until the next call that copies it.
       set
       {
         // ViewレポートのFIX時に初期化されるので、ここでもう一回設定する
-        parentComponent.SetError( parentComponent.CoreComponent.ErrorNo );
-
         parentComponent.CoreComponent.SetPrintCenter( (int) value );
+        parentComponent.SetError( parentComponent.CoreComponent.ErrorNo );
       }
     }
 
