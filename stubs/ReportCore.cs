@@ -41,8 +41,8 @@ namespace JalvoRia.VBReport
     {
       Run( sheet =>
       {
-        sheet.HorizontallyCenter = ( center & 1 ) != 0;
-        sheet.VerticallyCenter = ( center & 2 ) != 0;
+        sheet.HorizontallyCenter = ( center & (int) PageCenter.Horizontal ) != 0;
+        sheet.VerticallyCenter = ( center & (int) PageCenter.Vertical ) != 0;
       } );
     }
 
