@@ -175,10 +175,8 @@ namespace JalvoRia.VBReport
       return count;
     }
 
-    private static string E( string text ) => WebUtility.HtmlEncode( text );
-
     private static string HeaderFooter( IHeaderFooter hf ) =>
-      $"<div><span>{E( hf.Left )}</span> <span>{E( hf.Center )}</span> <span>{E( hf.Right )}</span></div>";
+      $"<div><span>{WebUtility.HtmlEncode( hf.Left )}</span> <span>{WebUtility.HtmlEncode( hf.Center )}</span> <span>{WebUtility.HtmlEncode( hf.Right )}</span></div>";
 
     internal static List<string> Html( CellReport report, bool activeOnly )
     {
@@ -186,9 +184,9 @@ namespace JalvoRia.VBReport
       var evaluator = report.Workbook.GetCreationHelper().CreateFormulaEvaluator();
       foreach ( var sheet in Sheets( report, activeOnly ) )
       {
-        var html = new StringBuilder( $"<!DOCTYPE html><html><head><meta charset=\"utf-8\"><title>{E( report.DocumentName )}</title>" );
+        var html = new StringBuilder( $"<!DOCTYPE html><html><head><meta charset=\"utf-8\"><title>{WebUtility.HtmlEncode( report.DocumentName )}</title>" );
         if ( !string.IsNullOrEmpty( report.WebScriptPath ) )
-          html.Append( $"<script src=\"{E( report.WebScriptPath )}\"></script>" );
+          html.Append( $"<script src=\"{WebUtility.HtmlEncode( report.WebScriptPath )}\"></script>" );
         html.Append( "</head><body>\n" );
         if ( report.ShowWebHeaderFooter )
           html.Append( HeaderFooter( sheet.Header ) );
@@ -200,9 +198,9 @@ namespace JalvoRia.VBReport
           for ( int c = 0; c <= area.LastColumn; c++ )
           {
             var cell = sheet.GetRow( r )?.GetCell( c );
-            var text = E( Text( cell, evaluator ) );
+            var text = WebUtility.HtmlEncode( Text( cell, evaluator ) );
             if ( report.HyperlinkEnabled && cell?.Hyperlink != null )
-              text = $"<a href=\"{E( cell.Hyperlink.Address )}\">{text}</a>";
+              text = $"<a href=\"{WebUtility.HtmlEncode( cell.Hyperlink.Address )}\">{text}</a>";
             html.Append( $"<td>{text}</td>" );
           }
           html.Append( "</tr>\n" );
@@ -217,7 +215,7 @@ namespace JalvoRia.VBReport
           {
             var name = $"{sheet.SheetName}-{++n}.{picture.PictureData.SuggestFileExtension()}";
             File.WriteAllBytes( Path.Combine( report.WebImagePath, name ), picture.PictureData.Data );
-            html.Append( $"<img src=\"{E( report.WebImagePath + "/" + name )}\">\n" );
+            html.Append( $"<img src=\"{WebUtility.HtmlEncode( report.WebImagePath + "/" + name )}\">\n" );
           }
         }
         if ( report.ShowWebHeaderFooter )
@@ -236,7 +234,7 @@ namespace JalvoRia.VBReport
       {
         svg.Append( FormattableString.Invariant( $"<g transform=\"translate(0,{top})\"><rect width=\"{page.Width}\" height=\"{page.Height}\" fill=\"white\" stroke=\"gray\"/>\n" ) );
         foreach ( var t in page.Texts )
-          svg.Append( FormattableString.Invariant( $"<text x=\"{t.X}\" y=\"{t.Y}\" font-size=\"{t.Size}\" font-family=\"{E( t.Font )}\" text-anchor=\"{new[] { "start", "middle", "end" }[ t.Align ]}\">{E( t.Text )}</text>\n" ) );
+          svg.Append( FormattableString.Invariant( $"<text x=\"{t.X}\" y=\"{t.Y}\" font-size=\"{t.Size}\" font-family=\"{WebUtility.HtmlEncode( t.Font )}\" text-anchor=\"{new[] { "start", "middle", "end" }[ t.Align ]}\">{WebUtility.HtmlEncode( t.Text )}</text>\n" ) );
         svg.Append( "</g>\n" );
         top += page.Height;
       }
