@@ -421,14 +421,11 @@ namespace JalvoRia.VBReport
     {
       // The SVG bytes are written to memory and returned as Base64, so the caller gets text, not a
       // stream. Example: 3 bytes give 4 Base64 characters.
-      string timageSvg = "";
-
       using ( var memStream = new System.IO.MemoryStream() )
       {
         parentComponent.ReportSaveSvg( memStream, svgSaveType );
-        timageSvg = System.Convert.ToBase64String( memStream.ToArray() );
+        return System.Convert.ToBase64String( memStream.ToArray() );
       }
-      return timageSvg;
     }
 
     /// <summary>
@@ -444,15 +441,12 @@ namespace JalvoRia.VBReport
     /// </summary>
     public string GetSvgzReport(SvgSaveType svgSaveType )
     {
-      string timageSvg = "";
-
       using ( var memStream = new System.IO.MemoryStream() )
       {
         // Same pattern as GetSvgReport but with the compressed SVGZ output.
         parentComponent.ReportSaveSvgz( memStream, svgSaveType );
-        timageSvg = System.Convert.ToBase64String( memStream.ToArray() );
+        return System.Convert.ToBase64String( memStream.ToArray() );
       }
-      return timageSvg;
     }
     #endregion
   }
